@@ -1,0 +1,130 @@
+using CapstoneProjectAEReader.DataAccess.DBAccess;
+using CapstoneProjectAEReader.Entities.Models;
+using Microsoft.Office.Interop.Word;
+using System;
+using System.Collections.Generic;
+
+namespace CapstoneProjectAEReader.Business.Others
+{
+    public partial class EbookDetailExporter
+    {
+        private const string EndOfDoc = @"\endofdoc";
+
+        #region FIELDS
+        private const string TableOfNotes = "Table of Notes";
+        /// <summary>
+        /// Word is started as soon as an exporter is created, before any export is asked for.
+        /// </summary>
+        private Microsoft.Office.Interop.Word.Application _msWord = new Microsoft.Office.Interop.Word.Application();
+        private Document _doc;
+        /// <summary>
+        /// Passing Missing.Value by ref tells Word to use its default for each optional COM
+        /// argument.
+        /// </summary>
+        private object _objMiss = System.Reflection.Missing.Value;
+        private object _objFile;
+        private Document _wordDocument;
+        private DAO _dao;
+        #endregion
+        #region PROPERTIES
+
+        public Document wordDocument { get => _wordDocument; set => _wordDocument = value; }
+        #endregion
+        #region METHODS
+        #endregion
+        public EbookDetailExporter(DTO dto)
+        {
+            _dao = new DAO(dto);
+        }
+
+        /// <summary>
+        /// Uses the dao argument, not _dao. The document must be saved and closed before it is
+        /// reopened below, because the PDF is made from the saved file.
+        /// </summary>
+        public void CreateMsWord(DAO dao, int bookId, string fileName)
+        {
+            _objFile = fileName;
+            _doc = _msWord.Documents.Add(ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss);
+
+            Ebook chosenBook = dao.GetEbookById(bookId);
+            EbookInformationWriter(chosenBook);
+
+            List<Note> chosenBookNotesList = dao.GetNoteOfEbook(chosenBook.Id);
+            // This heading is written even when the book has no notes.
+            WriteAParagraph(TableOfNotes);
+            NoteDetailInformationWriter(chosenBookNotesList, chosenBook.Id);
+
+            _doc.SaveAs(ref _objFile, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss);
+            _doc.Close(ref _objMiss, ref _objMiss, ref _objMiss);
+
+            // A second Word instance reopens the file that was just saved.
+            Microsoft.Office.Interop.Word.Application winword = new Microsoft.Office.Interop.Word.Application();
+            Microsoft.Office.Interop.Word.Documents docs = winword.Documents;
+            object fileStr = fileName;
+            object missing = System.Reflection.Missing.Value;
+            object readOnly = System.Reflection.Missing.Value;
+            object isVisible = System.Reflection.Missing.Value;
+            object missing0 = System.Reflection.Missing.Value;
+            object missing1 = System.Reflection.Missing.Value;
+            object missing2 = System.Reflection.Missing.Value;
+            object missing3 = System.Reflection.Missing.Value;
+            object missing4 = System.Reflection.Missing.Value;
+            object missing5 = System.Reflection.Missing.Value;
+            object missing6 = System.Reflection.Missing.Value;
+            object missing7 = System.Reflection.Missing.Value;
+            object missing8 = System.Reflection.Missing.Value;
+            object missing9 = System.Reflection.Missing.Value;
+            object missing10 = System.Reflection.Missing.Value;
+            object missing11 = System.Reflection.Missing.Value;
+
+            wordDocument = docs.Open(ref fileStr, ref missing, ref readOnly, ref isVisible,
+            ref missing0, ref missing1, ref missing2, ref missing3, ref missing4,
+            ref missing5, ref missing6, ref missing7, ref missing8, ref missing9,
+            ref missing10, ref missing11);
+
+            // The PDF goes to this fixed path, whatever fileName is. The page numbers 1, 1 only
+            // matter for page ranges and have no effect when the whole document is exported.
+            wordDocument.ExportAsFixedFormat(@"D:\testpdf.pdf", Microsoft.Office.Interop.Word.WdExportFormat.wdExportFormatPDF, false
+                      ,
+           Microsoft.Office.Interop.Word.WdExportOptimizeFor.wdExportOptimizeForPrint,
+               Microsoft.Office.Interop.Word.WdExportRange.wdExportAllDocument, 1, 1,
+           WdExportItem.wdExportDocumentContent, false, true,
+           WdExportCreateBookmarks.wdExportCreateNoBookmarks, true, true, false, ref missing);
+        }
+
+        #region WRITER METHODS
+        public void EbookInformationWriter(Ebook ebook)
+        {
+            Microsoft.Office.Interop.Word.Paragraph paraTitle = _doc.Content.Paragraphs.Add(ref _objMiss);
+            // Formatting is set before the text is inserted, so the text takes it on. The
+            // paragraph added next inherits it too, which is why para1 sets bold and size again.
+            paraTitle.Range.Font.Bold = 1;
+            paraTitle.Range.Font.Size = 20;
+            paraTitle.Range.Text = ebook.Title;
+            paraTitle.Range.InsertParagraphAfter();
+
+            paraTitle.Range.InlineShapes.AddHorizontalLineStandard(ref _objMiss);
+
+            Microsoft.Office.Interop.Word.Paragraph para1 = _doc.Content.Paragraphs.Add(ref _objMiss);
+            para1.Range.Font.Bold = 0;
+            para1.Range.Font.Size = 11;
+            para1.Range.Text = "Author: " + ebook.Author + "\r\n";
+            para1.Range.Text += "Imported Date: " + ebook.ImportDate + "\r\n";
+            para1.Range.Text += "Rating: " + string.Format("{0}/5", ebook.Rating) + "\r\n";
+            para1.Range.Text += "Description: " + ebook.Description + "\r\n";
+            para1.Range.InsertParagraphAfter();
+
+            para1.Range.InlineShapes.AddHorizontalLineStandard(ref _objMiss);
+        }
+        public void WriteAParagraph(string text)
+        {
+            Microsoft.Office.Interop.Word.Paragraph paraTitle = _doc.Content.Paragraphs.Add(ref _objMiss);
+            paraTitle.Range.Font.Bold = 1;
+            // Size 15 sits between the title (20) and the body text (11).
+            paraTitle.Range.Font.Size = 15;
+            paraTitle.Range.Text = text;
+            paraTitle.Range.InsertParagraphAfter();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Capstone_Project_AEReader
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : System.Windows.Application
+    {
+    }
+}
