@@ -82,9 +82,9 @@ namespace CapstoneProjectAEReader.Business.Others
             ref missing5, ref missing6, ref missing7, ref missing8, ref missing9,
             ref missing10, ref missing11);
 
-            // The PDF goes to this fixed path, whatever fileName is. The page numbers 1, 1 only
+            // The PDF goes beside the document, under its name with .pdf. The page numbers 1, 1 only
             // matter for page ranges and have no effect when the whole document is exported.
-            wordDocument.ExportAsFixedFormat(@"D:\testpdf.pdf", Microsoft.Office.Interop.Word.WdExportFormat.wdExportFormatPDF, false
+            wordDocument.ExportAsFixedFormat(System.IO.Path.ChangeExtension(fileName, ".pdf"), Microsoft.Office.Interop.Word.WdExportFormat.wdExportFormatPDF, false
                       ,
            Microsoft.Office.Interop.Word.WdExportOptimizeFor.wdExportOptimizeForPrint,
                Microsoft.Office.Interop.Word.WdExportRange.wdExportAllDocument, 1, 1,
