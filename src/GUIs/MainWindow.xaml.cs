@@ -3,11 +3,13 @@ using CapstoneProjectAEReader.DataAccess.DBAccess;
 using CapstoneProjectAEReader.Entities.Models;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 using System.Windows.Controls;
+using CapstoneProjectAEReader.Common.Exceptions;
 using CapstoneProjectAEReader.Common.Utility;
 using CapstoneProjectAEReader.GUIs.DictionaryGUI;
 using CapstoneProjectAEReader.GUIs.LibraryGUI;
@@ -20,7 +22,7 @@ namespace CapstoneProjectAEReader.GUIs
   /// <summary>
   /// Interaction logic for MainWindow.xaml
   /// </summary>
-  public partial class MainWindow
+  public partial class MainWindow : INotifyPropertyChanged
   {
     #region Variable
 
@@ -50,6 +52,11 @@ namespace CapstoneProjectAEReader.GUIs
     public string[] ArrNoteDetail;
     public NoteDetail NoteDetailData;
     private GetHeaderText _getHeaderTextClass;
+
+    /// <summary>
+    /// Tells the menu's bindings that HeaderClass has changed.
+    /// </summary>
+    public event PropertyChangedEventHandler PropertyChanged;
         #endregion
 
         #region Properties
@@ -105,6 +112,7 @@ namespace CapstoneProjectAEReader.GUIs
     public void ReloadFormLanguage()
     {
         _getHeaderTextClass = new GetHeaderText();
+        if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs("HeaderClass"));
     }
 
         #endregion
@@ -134,8 +142,6 @@ namespace CapstoneProjectAEReader.GUIs
       System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog();
       if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
       {
-        //Read the current data
-        _dto = _fileHandler.ReadFile("AeReaderData\\AeAppData.dat");
         string path;
         //Read the data base in the folder chosen
         DTO importedDto = _fileHandler.ReadFile(dlg.SelectedPath + "\\AeAppData.dat");
@@ -164,15 +170,18 @@ namespace CapstoneProjectAEReader.GUIs
                 {
                     Ebook temp = new Ebook();
                     temp = importedDto.Ebooks.ElementAt(i);
-                    temp.Path = @"AeReaderData\Books\" + temp.Title + temp.Type;
-                    temp.BookmarkPath = @"AeReaderData\Books\" + temp.Title + ".xml";
+                    // The files keep the names the library gave them in the other Books folder.
+                    var bookFile = System.IO.Path.GetFileName(temp.Path);
+                    var bookmarkFile = System.IO.Path.GetFileName(temp.BookmarkPath);
+                    temp.Path = @"AeReaderData\Books\" + bookFile;
+                    temp.BookmarkPath = @"AeReaderData\Books\" + bookmarkFile;
                     DataAccess.DBAccess.DAO dao = new DataAccess.DBAccess.DAO(_dto);
                     dao.InsertEbook(temp);
                         idEbookDictionary.Add(importedDto.Ebooks.ElementAt(i).Id,
                                            _dto.Ebooks.ElementAt(_dto.Ebooks.Count - 1).Id);
 
-                        Utilities.CopyFile(path + "\\" + temp.Title + temp.Type, @"AeReaderData\Books\" + temp.Title + temp.Type);
-                        Utilities.CopyFile(path + "\\" + temp.Title + ".xml", @"AeReaderData\Books\" + temp.Title + ".xml");
+                        Utilities.CopyFile(path + "\\" + bookFile, temp.Path);
+                        Utilities.CopyFile(path + "\\" + bookmarkFile, temp.BookmarkPath);
                 }
 
             }
@@ -208,7 +217,9 @@ namespace CapstoneProjectAEReader.GUIs
               };
               
               var name = System.IO.Path.GetFileName(fileInfo.FullName);
-              var reader = new ReaderGui(fileInfo.FullName, _dto);
+              ReaderGui reader;
+              try { reader = new ReaderGui(fileInfo.FullName, _dto); }
+              catch (AeException ex) { Utilities.ShowErrorMesBox(ex.Message); return; }
               OpeningEbook.Add(fileName, reader);
               var content = reader.GetReaderTab();
               tabItem.Content = content;
@@ -237,7 +248,9 @@ namespace CapstoneProjectAEReader.GUIs
                     HeaderTemplate = tabDynamic.FindResource(TabHeader) as DataTemplate,
                 };
 
-                var reader = new ReaderGui(fileInfo.FullName, _dto);
+                ReaderGui reader;
+                try { reader = new ReaderGui(fileInfo.FullName, _dto); }
+                catch (AeException ex) { Utilities.ShowErrorMesBox(ex.Message); return; }
                 OpeningEbook.Add(fileName, reader);
                 var content = reader.GetReaderTab();
                 tabItem.Content = content;
@@ -246,11 +259,9 @@ namespace CapstoneProjectAEReader.GUIs
                 tabDynamic.Items.Add(tabItem);
                 tabDynamic.SelectedItem = tabItem;
 
+                // The reader goes to the page in its box once the book has loaded.
                 if (pageNo>0) {
                     reader.txtPageNo.Text = pageNo.ToString();
-                    ButtonAutomationPeer bb = new ButtonAutomationPeer(reader.btGotoPage);
-                    IInvokeProvider provider = bb.GetPattern(PatternInterface.Invoke) as IInvokeProvider;
-                    provider.Invoke();    
                 }
             }
         }
@@ -350,6 +361,7 @@ namespace CapstoneProjectAEReader.GUIs
             else
             {
                 _library.RebindBookListData(_library.GetCheckedItem());
+                _library.RebindGroupData();
                 _library.RebindRecentReadData();
                 //If the tab is existed, bring it (set it as selected) to the forewart
                 tabDynamic.SelectedIndex = GetIndexOfSelectedItem(tabHeader);

@@ -154,6 +154,8 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             // The cast drops any fraction of the rating. The leading slash is stripped so the URI
             // is relative, in the same form that ImagePath builds.
             var path = _ratingImgs[(int)_ebook.Rating];
+            // The stars start at the book's rating, and leaving them returns there.
+            _currentRate = _databaseRate = (int)_ebook.Rating;
             var imgPath = path.Substring(1);
             _bi3.UriSource = new Uri(imgPath, UriKind.RelativeOrAbsolute);
             _bi3.EndInit();
@@ -199,6 +201,7 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
                 txtDescription.Document.ContentEnd);
             _ebook.Description = textRange.Text;
             _ebook.Publisher = txtPublisher.Content.ToString();
+            _ebook.Rating = _databaseRate;
 
             // A book with no groups is saved under "UnGroup", so it always belongs to at least one
             // group. GroupList hides that group from the checklist.

@@ -46,9 +46,9 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
 
         public void ReloadFormData()
         {
-            // "UnGroup" is removed from the list instance passed in, so it is never offered. If it
-            // is absent, Find returns null and Remove does nothing.
-            _groups.Remove(_groups.Find(e => e.Groupname == "UnGroup"));
+            // "UnGroup" is never offered. It is left out of a copy, so the list passed in, which is
+            // the library's own, keeps it.
+            _groups = _groups.FindAll(e => e.Groupname != "UnGroup");
             GroupListBox.ItemsSource = _groups;
         }
 

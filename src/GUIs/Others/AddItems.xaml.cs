@@ -134,11 +134,13 @@ namespace CapstoneProjectAEReader.GUIs.Others
 					}
 					else
 					{
+						// The old name is passed on so that the group's books follow the new one.
+						var oldName = _group.Groupname;
 						_group.Groupname = txtName.Text.Trim();
 						//get all text
 						TextRange range = new TextRange(txtDescription.Document.ContentStart, txtDescription.Document.ContentEnd);
 						_group.Description = range.Text;
-						_dao.UpdateEbookGroup(_group);
+						_dao.UpdateEbookGroup(_group, oldName);
 						DialogResult = true;
 						Close();
 					}

@@ -181,9 +181,9 @@ namespace CapstoneProjectAEReader.GUIs.Others
 				_status = true;
 				BindNoteDetail(content.NoteDetailData);
 				lbNoteWord.Content = content.NoteData.NoteContent;
-				// The description becomes read-only only when the row differs from the opened
-				// detail in both note id and book id.
-				if (content.NoteDetailData.Noteid != _noteDetail.Noteid && content.NoteDetailData.Bookid != _noteDetail.Bookid)
+				// The description is read-only for a row of another note or another book: only this
+				// note's detail in this book is edited here.
+				if (content.NoteDetailData.Noteid != _note.NoteId || content.NoteDetailData.Bookid != _bookId)
 				{
 					txtDescription.IsReadOnly = true;
 				}
@@ -216,11 +216,17 @@ namespace CapstoneProjectAEReader.GUIs.Others
 		}
 		
 		/// <summary>
-		/// Save always writes the detail of _note in _bookId, whichever row is selected, using the
-		/// text in the description box.
+		/// Save writes the detail of _note in _bookId with the text in the description box, unless
+		/// the box shows another row's read-only text.
 		/// </summary>
 		private void SaveButtonHandler(object sender, RoutedEventArgs e)
 		{
+			// The text shown is another row's, which is not saved over this detail.
+			if (txtDescription.IsReadOnly)
+			{
+				Close();
+				return;
+			}
 			NoteDetail noteDetail = new NoteDetail();
 			if (_status)
 			{

@@ -222,6 +222,14 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             // CheckLoading. Until then, every tick only advances the animation.
             InitReaderControl(this._fileName);
             ebookControl.Child = (System.Windows.Forms.Control)_readerControl;
+
+            // The book is shown in the font and reading mode saved in Setting.
+            var view = (System.Windows.Forms.Control)_readerControl;
+            var setting = _dao.Dto.SettingDetail;
+            var night = setting.ReadingMode == Constants.SettingSupporter.NightReadingMode;
+            view.Font = new System.Drawing.Font(setting.SelectedFontType, setting.FontSize);
+            view.BackColor = night ? System.Drawing.Color.Black : System.Drawing.Color.White;
+            view.ForeColor = night ? System.Drawing.Color.White : System.Drawing.Color.Black;
         }
         void LoadMetaData(Object sender, DoWorkEventArgs e)
         {
@@ -276,6 +284,12 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 // per second.
                 ReaderDispatcher.Tick -= LoadPage;
                 ReaderDispatcher.Interval = new TimeSpan(0, 0, 1);
+
+                // A page asked for while the book was loading (a note detail's page) is gone to now.
+                if (txtPageNo.Text.Length > 0)
+                {
+                    btGotoPage_Click(btGotoPage, null);
+                }
 
                 // PDF needs no page polling, so its timer is stopped and released. Window_Closed
                 // therefore has to allow a null timer.
@@ -493,6 +507,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                             _dao.Dto.SettingDetail.RecentRead.RemoveAt(0);
                         }
                         _dao.Dto.SettingDetail.RecentRead.Add(ebook);
+                        DAO.CommitData(_dao.Dto);
                     }
         }
         private void BookMark_Click(object sender, RoutedEventArgs e)
@@ -921,6 +936,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 else
                 {
                     _readerControl.GoToPage(i);
+                    intCurrentPageNumber = i; CurrentPage.Content = intCurrentPageNumber.ToString();
                 }
             }
             catch (Exception)

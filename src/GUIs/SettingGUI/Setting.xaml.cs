@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using CapstoneProjectAEReader.DataAccess.DBAccess;
 using CapstoneProjectAEReader.Entities.Models;
 using CapstoneProjectAEReader.Business.Others;
@@ -55,6 +57,24 @@ namespace CapstoneProjectAEReader.GUIs.SettingGUI
             this._syncManager = new SyncManager(0);
             InitializeComponent();
             ReloadFormLanguage();
+            RebindData();
+        }
+
+        /// <summary>
+        /// Fills the choices and shows the stored settings, which Save reads back.
+        /// </summary>
+        public void RebindData()
+        {
+            var setting = _dao.Dto.SettingDetail;
+            cbFontSize.ItemsSource = Enumerable.Range(8, 29).Select(size => size.ToString()).ToList();
+            cbFontSize.SelectedItem = setting.FontSize.ToString();
+            cbFontType.ItemsSource = Fonts.SystemFontFamilies.Select(font => font.Source).OrderBy(name => name).ToList();
+            cbFontType.SelectedItem = setting.SelectedFontType;
+            cbLanguage.ItemsSource = Constants.SettingSupporter.SupportedLanguages.Keys.ToList();
+            cbLanguage.SelectedItem = Constants.SettingSupporter.SupportedLanguages
+                .First(language => language.Value == setting.ApplicationLanguage).Key;
+            rbDay.IsChecked = setting.ReadingMode == Constants.SettingSupporter.DayReadingMode;
+            rbNight.IsChecked = !rbDay.IsChecked;
         }
 
         public Grid GetSettingTab()
@@ -110,23 +130,19 @@ namespace CapstoneProjectAEReader.GUIs.SettingGUI
 
         private void HandleBtDownload(object sender, RoutedEventArgs e)
         {
-           
-            // Same thread setup as the upload, wrapped around the download.
-            System.Threading.Thread thread = new System.Threading.Thread((
-                System.Threading.ThreadStart)(()=>{
-                    _syncManager.DownloadHandler();
-                    System.Windows.Threading.Dispatcher.Run();
-                }
-                ));
-            thread.SetApartmentState(System.Threading.ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-           
+            // The download runs here, so the data file is read only once it has been written. Its
+            // dialog is modal.
+            _syncManager.DownloadHandler();
+
             if(Utilities.CheckFileExist(@"AeReaderData\AeAppData.dat"))
             {
-                // This panel and the main window both get the reloaded DTO, so they keep working
-                // on one object.
-                _dao.Dto = this._fileHandler.ReadFile(@"AeReaderData\AeAppData.dat");
+                // The downloaded library goes into the DTO every tab shares, so they all work on it.
+                var downloaded = this._fileHandler.ReadFile(@"AeReaderData\AeAppData.dat");
+                _dao.Dto.Ebooks = downloaded.Ebooks;
+                _dao.Dto.EbookGroup = downloaded.EbookGroup;
+                _dao.Dto.Note = downloaded.Note;
+                _dao.Dto.NoteDetail = downloaded.NoteDetail;
+                _dao.Dto.SettingDetail = downloaded.SettingDetail;
                 _parent.Dto = this._dao.Dto;
             }
         }

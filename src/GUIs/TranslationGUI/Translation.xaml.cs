@@ -68,6 +68,12 @@ namespace CapstoneProjectAEReader.GUIs.TranslationGUI
             this.lbTranslation.Content = ResourceReader.GetResourceContent(Translate);
             this.lbAddNote.Content = ResourceReader.GetResourceContent(AddNote);
             this.lbCancel.Content = ResourceReader.GetResourceContent(Cancel);
+            // The languages offered, from English to Vietnamese at first.
+            var languages = new[] {English, Vietnamese, Japanese}.Select(ResourceReader.GetResourceContent).ToList();
+            cbSourceLanguage.ItemsSource = languages;
+            cbSourceLanguage.SelectedIndex = 0;
+            cbTargetLanguage.ItemsSource = languages;
+            cbTargetLanguage.SelectedIndex = 1;
         }
 
         private void btTranslate_Click(object sender, System.Windows.RoutedEventArgs e)
