@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Windows;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using CapstoneProjectAEReader.Business.E_book_Reader;
@@ -239,10 +238,10 @@ namespace CapstoneProjectAEReader.Readers
 
         #region Bookmarks
 
-        public void LoadBookmark(TreeView treeView, string bookmarkPath)
+        public void LoadBookmark(object treeView, string bookmarkPath)
         {
             _bookmarkFile = new BookmarkFile(bookmarkPath);
-            treeView.Items.Add(CreateTreeViewItem(_bookmarkFile.Root));
+            ((TreeView)treeView).Items.Add(CreateTreeViewItem(_bookmarkFile.Root));
         }
 
         private static TreeViewItem CreateTreeViewItem(XElement bookmark)
@@ -255,22 +254,22 @@ namespace CapstoneProjectAEReader.Readers
             return item;
         }
 
-        public string GetBookmarkPageNumber(RoutedPropertyChangedEventArgs<object> e, string header)
+        public string GetBookmarkPageNumber(object e, string header)
         {
             return _bookmarkFile.GetPageNumber(header);
         }
 
-        public void AddBookmark(RoutedPropertyChangedEventArgs<object> e, string selectedHeader, string header, string pageNumber)
+        public void AddBookmark(object e, string selectedHeader, string header, string pageNumber)
         {
             _bookmarkFile.Add(selectedHeader, header, pageNumber);
         }
 
-        public void UpdateBookmark(RoutedPropertyChangedEventArgs<object> e, string selectedHeader, string header)
+        public void UpdateBookmark(object e, string selectedHeader, string header)
         {
             _bookmarkFile.Update(selectedHeader, header);
         }
 
-        public void DeleteBookmark(RoutedPropertyChangedEventArgs<object> e, string selectedHeader)
+        public void DeleteBookmark(object e, string selectedHeader)
         {
             _bookmarkFile.Delete(selectedHeader);
         }

@@ -1,5 +1,3 @@
-using System.Windows;
-using System.Windows.Controls;
 using CapstoneProjectAEReader.Entities.Models;
 
 namespace CapstoneProjectAEReader.Business.E_book_Reader
@@ -7,6 +5,8 @@ namespace CapstoneProjectAEReader.Business.E_book_Reader
     /// <summary>
     /// A reader plug-in: a WinForms control that shows one kind of book file. ReaderGui and
     /// BookInformation create it for a file through Utilities.GetReadingController.
+    /// The bookmark tree and the selection change that ReaderGui passes are typed object here, so
+    /// that a plug-in's type names no WPF type and loads where WPF is missing.
     /// </summary>
     public interface IBook
     {
@@ -53,23 +53,23 @@ namespace CapstoneProjectAEReader.Business.E_book_Reader
         void PressKeys();
 
         /// <summary>
-        /// Fills the tree from the bookmark file: one first node, with the bookmarks under it.
+        /// Fills the TreeView from the bookmark file: one first node, with the bookmarks under it.
         /// </summary>
-        void LoadBookmark(TreeView treeView, string bookmarkPath);
+        void LoadBookmark(object treeView, string bookmarkPath);
 
         /// <summary>
         /// The page of the bookmark with the header, or "" when it has none. ReaderGui passes the
         /// header with a space after it.
         /// </summary>
-        string GetBookmarkPageNumber(RoutedPropertyChangedEventArgs<object> e, string header);
+        string GetBookmarkPageNumber(object e, string header);
 
         /// <summary>
         /// Adds a bookmark after the one with the selected header, at its level.
         /// </summary>
-        void AddBookmark(RoutedPropertyChangedEventArgs<object> e, string selectedHeader, string header, string pageNumber);
+        void AddBookmark(object e, string selectedHeader, string header, string pageNumber);
 
-        void UpdateBookmark(RoutedPropertyChangedEventArgs<object> e, string selectedHeader, string header);
+        void UpdateBookmark(object e, string selectedHeader, string header);
 
-        void DeleteBookmark(RoutedPropertyChangedEventArgs<object> e, string selectedHeader);
+        void DeleteBookmark(object e, string selectedHeader);
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows;
 using System.Xml.Linq;
 
@@ -53,7 +52,7 @@ namespace CapstoneProjectAEReader.Common.Utility
         /// </summary>
         public static string GetCurrentLocation()
         {
-            return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            return AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
         }
 
         #endregion
