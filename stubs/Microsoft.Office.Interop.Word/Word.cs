@@ -1,7 +1,7 @@
 // Plain stand-in for Word's interop assembly: Word is a host program that cannot be run here.
 // Only the members the exporter calls exist. A document keeps the text written into it; SaveAs
-// writes that text to the file, Documents.Open reads it back and ExportAsFixedFormat writes it to
-// the path it is given.
+// writes that text to the file, Documents.Open reads it back and, as Word does, holds the file
+// until the document is closed, and ExportAsFixedFormat writes the text to the path it is given.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -29,6 +29,13 @@ namespace Microsoft.Office.Interop.Word
         {
             get { return _documents; }
         }
+
+        /// <summary>
+        /// Ends the program. Nothing runs here to end; the caller closes its documents first.
+        /// </summary>
+        public void Quit(ref object saveChanges, ref object originalFormat, ref object routeDocument)
+        {
+        }
     }
 
     public class Documents
@@ -39,7 +46,8 @@ namespace Microsoft.Office.Interop.Word
         }
 
         /// <summary>
-        /// Opens a saved file as a document holding its text.
+        /// Opens a saved file as a document holding its text. Others may read the file, not write
+        /// it, until the document is closed.
         /// </summary>
         public Document Open(ref object fileName, ref object confirmConversions, ref object readOnly,
             ref object addToRecentFiles, ref object passwordDocument, ref object passwordTemplate,
@@ -48,6 +56,7 @@ namespace Microsoft.Office.Interop.Word
             ref object documentDirection, ref object noEncodingDialog, ref object xmlTransform)
         {
             var document = new Document();
+            document.OpenedFile = new FileStream(fileName.ToString(), FileMode.Open, FileAccess.Read, FileShare.Read);
             object missing = null;
             document.Content.Paragraphs.Add(ref missing).Range.Text = File.ReadAllText(fileName.ToString());
             return document;
@@ -57,6 +66,11 @@ namespace Microsoft.Office.Interop.Word
     public class Document
     {
         private readonly Range _content = new Range(new Paragraphs());
+
+        /// <summary>
+        /// The file the document was opened from, held until Close.
+        /// </summary>
+        internal FileStream OpenedFile { get; set; }
 
         public Range Content
         {
@@ -90,6 +104,10 @@ namespace Microsoft.Office.Interop.Word
 
         public void Close(ref object saveChanges, ref object originalFormat, ref object routeDocument)
         {
+            if (OpenedFile != null)
+            {
+                OpenedFile.Dispose();
+            }
         }
 
         public void ExportAsFixedFormat(string outputFileName, WdExportFormat exportFormat, bool openAfterExport,

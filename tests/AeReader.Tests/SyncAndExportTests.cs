@@ -62,7 +62,10 @@ namespace AeReader.Tests
             dao.InsertNoteDetail(new NoteDetail {Noteid = 2, Bookid = 2, PageNumber = 8, Description = "in Emma"});
 
             var file = Path.Combine(Folder, "dune.docx");
-            new EbookDetailExporter(dao.Dto).CreateMsWord(dao, id, file);
+            var exporter = new EbookDetailExporter(dao.Dto);
+            exporter.CreateMsWord(dao, id, file);
+            // Word lets the file go after an export, so the book can be exported over it again.
+            exporter.CreateMsWord(dao, id, file);
 
             var text = File.ReadAllText(file);
             Assert.Equal(text, File.ReadAllText(Path.Combine(Folder, "dune.pdf")));

@@ -90,6 +90,11 @@ namespace CapstoneProjectAEReader.Business.Others
                Microsoft.Office.Interop.Word.WdExportRange.wdExportAllDocument, 1, 1,
            WdExportItem.wdExportDocumentContent, false, true,
            WdExportCreateBookmarks.wdExportCreateNoBookmarks, true, true, false, ref missing);
+
+            // The reopened document and the second Word instance are closed, so neither the file
+            // nor the program stays held.
+            wordDocument.Close(ref missing, ref missing, ref missing);
+            winword.Quit(ref missing, ref missing, ref missing);
         }
 
         #region WRITER METHODS
