@@ -234,9 +234,9 @@ namespace CapstoneProjectAEReader.GUIs.DictionaryGUI
         //Bấm vào button Apply để thực hiện thay đổi của Note Detail
         private void HandleApplyButton(object sender, RoutedEventArgs e)
         {
-            // Apply needs an entry loaded by Edit and a selected note, whose id is used to reload
-            // the list.
-            if (_selectedNoteDetail == null || _selectedNote == null)
+            // Apply needs an entry loaded by Edit; its note's id is used to reload the list, since a
+            // search may have cleared the selected note.
+            if (_selectedNoteDetail == null)
             {
                 return;
             }
@@ -253,7 +253,7 @@ namespace CapstoneProjectAEReader.GUIs.DictionaryGUI
 
             // The list is reloaded from the database, so its rows show the stored values; the
             // panel keeps the edited text.
-            RebindNoteDetails(_dao.GetNoteDetailWithId(_selectedNote.NoteId));
+            RebindNoteDetails(_dao.GetNoteDetailWithId(_selectedNoteDetail.Noteid));
         }
 
         //Double click trên Note Detail List  
@@ -300,7 +300,9 @@ namespace CapstoneProjectAEReader.GUIs.DictionaryGUI
                     ResourceReader.GetResourceContent(DeleteNoteDetailConf)))
                 {
                     _dao.DeleteNoteDetail(noteDetail.CurrentNoteDetail);
-                    _noteDetails = _dao.GetNoteDetailWithId(_selectedNote.NoteId);
+                    // The row's own note is reloaded, since a search may have cleared the
+                    // selected note.
+                    _noteDetails = _dao.GetNoteDetailWithId(noteDetail.CurrentNoteDetail.Noteid);
                     RebindNoteDetails(_noteDetails);
                     SetBlankNoteDetail();
                 }

@@ -27,6 +27,11 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
         /// </summary>
         private const string EbookExist = "ebookExisted";
         /// <summary>
+        /// Resource key for the warning shown when no reader plug-in maps the chosen file's
+        /// extension.
+        /// </summary>
+        private const string EbookNotSupported = "ebookNotSupported";
+        /// <summary>
         /// Maps a file extension to the reader DLL path, relative to the application folder. It is
         /// read from Controllers/Mapping.xml, and HandleBtBrowser needs it to open a file.
         /// </summary>
@@ -193,10 +198,14 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
         #region Button Event
         /// <summary>
         /// Saving needs the import date to parse. If it does not, nothing is written and a warning
-        /// is shown.
+        /// is shown. The import form has nothing to save until a file is chosen.
         /// </summary>
         private void HandleBtSave(object sender, RoutedEventArgs e)
         {
+            if (_ebook == null)
+            {
+                return;
+            }
             TextRange textRange = new TextRange(txtDescription.Document.ContentStart,
                 txtDescription.Document.ContentEnd);
             _ebook.Description = textRange.Text;
@@ -219,13 +228,14 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
 
                 // A new book has its paths pointed at the library Books folder before the insert,
                 // so the stored record refers to the copies. The source paths are saved first
-                // because these lines overwrite them. The bookmark file is named after the title.
+                // because these lines overwrite them. The bookmark file is named after the book's
+                // file, so it stays in the Books folder and belongs to this book alone.
                 if (!_dao.CheckEbookExist(_ebook))
                 {
                     var sourceBookPath = _ebook.Path;
                     var sourceBookmarkPath = _ebook.BookmarkPath;
                     _ebook.Path = Utilities.GetCurrentLocation() + Path.DirectorySeparatorChar + "AeReaderData" + Path.DirectorySeparatorChar +"Books" + Path.DirectorySeparatorChar + Path.GetFileName(_ebook.Path);
-                    _ebook.BookmarkPath = Utilities.GetCurrentLocation() + Path.DirectorySeparatorChar + "AeReaderData" + Path.DirectorySeparatorChar + "Books" + Path.DirectorySeparatorChar + _ebook.Title + ".xml";
+                    _ebook.BookmarkPath = Utilities.GetCurrentLocation() + Path.DirectorySeparatorChar + "AeReaderData" + Path.DirectorySeparatorChar + "Books" + Path.DirectorySeparatorChar + Path.GetFileName(_ebook.Path) + ".xml";
                     _dao.InsertEbook(_ebook);
                     Utilities.CopyFile(sourceBookPath, _ebook.Path);
                     Utilities.CopyFile(sourceBookmarkPath, _ebook.BookmarkPath);
@@ -251,7 +261,12 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
         private void HandleBtAddGroup(object sender, RoutedEventArgs e)
         {
             // The book's current groups are passed in so their boxes start checked. _ebook.Group
-            // is replaced only when the dialog returns true.
+            // is replaced only when the dialog returns true. The import form has no book to group
+            // until a file is chosen.
+            if (_ebook == null)
+            {
+                return;
+            }
             var groupList = new GroupList(_dao.Dto.EbookGroup, _dao.Dto, _ebook.Group);
             groupList.ShowDialog();
             if (groupList.DialogResult == true)
@@ -260,7 +275,8 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
                 _ebook.Group = groups.Select(i => i.Groupname).ToList();
                 _ebook.GroupInText = Utilities.ReturnGroupInText(_ebook.Group);
 
-                RebindData();
+                // Only the groups are shown again, so edits not yet saved stay in the form.
+                lbGroupDt.Text = _ebook.GroupInText;
             }
             groupList.Close();
         }
@@ -328,10 +344,15 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             {
                 var ebook = new Ebook();
 
-                var extention = Path.GetExtension(open.FileName);
+                var extention = Path.GetExtension(open.FileName).ToLowerInvariant();
                 object createClass = null;
-                // The extension keeps its dot, as in ".epub", to match the mapping keys. An
-                // extension with no mapping throws KeyNotFoundException here.
+                // The extension keeps its dot and is lower-cased, as in ".epub", to match the
+                // mapping keys. An extension with no mapping gives the warning.
+                if (!DllDic.ContainsKey(extention))
+                {
+                    Utilities.ShowWarningMesbox(ResourceReader.GetResourceContent(EbookNotSupported));
+                    return;
+                }
                 string dllPath = Utilities.GetCurrentLocation() + "\\" + DllDic[extention];
                 var dllTypeLists = Assembly.LoadFrom(dllPath).GetTypes();
                 // The type is chosen by name containing the extension without its dot, as in

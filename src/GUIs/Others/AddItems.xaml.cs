@@ -119,9 +119,10 @@ namespace CapstoneProjectAEReader.GUIs.Others
 				// would count as a duplicate and block the save.
 				if (_group.Groupname == txtName.Text.Trim())
 				{
-					//get all text
+					//get all text, less the line breaks WPF adds after the last paragraph, so they do
+					//not pile up on every save
 					TextRange range = new TextRange(txtDescription.Document.ContentStart, txtDescription.Document.ContentEnd);
-					_group.Description = range.Text;
+					_group.Description = range.Text.TrimEnd('\r', '\n');
 					_dao.UpdateEbookGroup(_group);
 					DialogResult = true;
 					Close();
@@ -137,9 +138,9 @@ namespace CapstoneProjectAEReader.GUIs.Others
 						// The old name is passed on so that the group's books follow the new one.
 						var oldName = _group.Groupname;
 						_group.Groupname = txtName.Text.Trim();
-						//get all text
+						//get all text, less the closing line breaks
 						TextRange range = new TextRange(txtDescription.Document.ContentStart, txtDescription.Document.ContentEnd);
-						_group.Description = range.Text;
+						_group.Description = range.Text.TrimEnd('\r', '\n');
 						_dao.UpdateEbookGroup(_group, oldName);
 						DialogResult = true;
 						Close();

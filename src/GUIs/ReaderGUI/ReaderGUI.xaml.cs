@@ -104,11 +104,11 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             {
                 _fileName = fileName;
                 _dao = new DAO(dto);
-                this.fileExtension = System.IO.Path.GetExtension(fileName);
+                this.fileExtension = System.IO.Path.GetExtension(fileName).ToLowerInvariant();
                 _dllDic = Utilities.LoadXml(Utilities.GetCurrentLocation() + "\\Controllers\\Mapping.xml");
 
                 // The lookup key includes the leading dot, because that is how Path.GetExtension
-                // returns it.
+                // returns it, and is lower-cased like the mapping keys.
                 if (_dllDic.ContainsKey(fileExtension))
                 {
                     string dllName = Utilities.GetCurrentLocation() + "\\" + _dllDic[fileExtension];
@@ -181,7 +181,10 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
 
         }
 
-        public ReaderGui(Ebook ebook, DTO dto)
+        /// <summary>
+        /// A stored book is opened from its file, which sets the file name and the plug-in.
+        /// </summary>
+        public ReaderGui(Ebook ebook, DTO dto) : this(ebook.Path, dto)
         {
             InitializeComponent();
             _ebook = ebook;
@@ -211,6 +214,15 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             // The handlers are detached so the finished worker keeps no reference to this window.
             worker.RunWorkerCompleted -= CompleteLoadingMetaData;
             worker.DoWork -= LoadMetaData;
+
+            // A book that could not be read, as when no plug-in type matched, is reported and not
+            // shown, and the loading animation stops.
+            if (e.Error != null)
+            {
+                ReaderDispatcher.Stop();
+                Utilities.ShowErrorMesBox(ResourceReader.GetResourceContent(EbookNotSupported));
+                return;
+            }
 
             // These calls depend on _ebook, which LoadMetaData has just filled in, so they must
             // stay in the completion handler and not in the constructor.
@@ -661,7 +673,9 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 // Both paths are rewritten before InsertEbook, so the database stores the library
                 // copies and not the user's original files.
                 _ebook.Path = Utilities.GetCurrentLocation() + "\\AeReaderData\\Books\\" + System.IO.Path.GetFileName(_ebook.Path);
-                _ebook.BookmarkPath = Utilities.GetCurrentLocation() + "\\AeReaderData\\Books\\" + ToFileName(_ebook.Title) + ".xml";
+                // The bookmark file is named after the book's file, so two books with one title
+                // keep their own bookmarks.
+                _ebook.BookmarkPath = Utilities.GetCurrentLocation() + "\\AeReaderData\\Books\\" + System.IO.Path.GetFileName(_ebook.Path) + ".xml";
                 _ebook.Group.Add("UnGroup");
                 _ebook.GroupInText = Utilities.ReturnGroupInText(_ebook.Group);
                 // The files are copied only after the insert succeeds and the new Id has been
@@ -675,13 +689,6 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             this.bookMarkTab.Visibility = Visibility.Collapsed;
         }
 
-        private static string ToFileName(string name)
-        {
-            // Each character that is invalid in a file name is replaced by '_', and null becomes
-            // "". For example, "A/B: C" becomes "A_B_ C".
-            return System.IO.Path.GetInvalidFileNameChars().Aggregate(name ?? "", (current, c) => current.Replace(c, '_'));
-        }
-
         private void btAddBookmark_Click(object sender, RoutedEventArgs e)
         {
             string selectedText = strSelectedTextGlobal;
@@ -691,7 +698,11 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             if (String.IsNullOrEmpty(selectedText))
             { selectedText = ""; }
 
-
+            // With no node selected there is nothing to add the bookmark beside.
+            if (BookmarkItemsList.SelectedValue == null)
+            {
+                return;
+            }
             string strTIVSelected = BookmarkItemsList.SelectedValue.ToString();
             // TreeViewItem.ToString() has the form "...TreeViewItem Header:Chapter 1
             // Items.Count:0". Skipping the 7 characters of "Header:" and stopping at "Items" gives
@@ -749,6 +760,10 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
 
         private void btDelBookmark_Click(object sender, RoutedEventArgs e)
         {
+            if (BookmarkItemsList.SelectedValue == null)
+            {
+                return;
+            }
             MessageBoxResult msgResult = Utilities.ShowConfirmationMesBox(ResourceReader.GetResourceContent(DeleteBookmarkConfirmation));
             if (MessageBoxResult.OK == msgResult)
             {
@@ -841,11 +856,19 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 { }
             }
             catch (Exception _e)
-            { }
+            {
+                // The node could not be resolved, so the flags of an earlier node are not kept:
+                // add, edit and delete change nothing until another node is selected.
+                BlIsTreeView = true;
+            }
         }
 
         private void btEditBookmark_Click(object sender, RoutedEventArgs e)
         {
+            if (BookmarkItemsList.SelectedValue == null)
+            {
+                return;
+            }
             string strTIVSelected = BookmarkItemsList.SelectedValue.ToString();
             strTIVSelected = strTIVSelected.Substring(strTIVSelected.IndexOf("Header") + 7, strTIVSelected.IndexOf("Items") - strTIVSelected.IndexOf("Header") - 7);
 
@@ -929,7 +952,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 // Text that does not parse, in either box, falls through to the same invalid-page
                 // warning.
                 int i = int.Parse(this.txtPageNo.Text);
-                if (i < 0 || i > int.Parse(this.lbTotalPageNo.Text))
+                if (i < 1 || i > int.Parse(this.lbTotalPageNo.Text))
                 {
                     Utilities.ShowWarningMesbox(ResourceReader.GetResourceContent(InvalidPageNo));
                 }

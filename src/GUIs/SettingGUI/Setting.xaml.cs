@@ -109,12 +109,14 @@ namespace CapstoneProjectAEReader.GUIs.SettingGUI
         private void HandleBtUpload(object sender, RoutedEventArgs e)
         {
             // The upload runs on its own STA thread so the panel stays responsive. After the
-            // upload the thread enters Dispatcher.Run, which keeps it alive with a message loop.
-            // IsBackground lets the process exit anyway.
+            // upload the thread's message loop runs what is left in its queue, then shuts down, so
+            // the thread ends. IsBackground lets the process exit before that.
             System.Threading.Thread thread = new System.Threading.Thread((
               System.Threading.ThreadStart)(() =>
               {
                   _syncManager.UploadHandler(_dao.Dto);
+                  System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvokeShutdown(
+                      System.Windows.Threading.DispatcherPriority.Background);
                   System.Windows.Threading.Dispatcher.Run();
               }
               ));

@@ -37,7 +37,7 @@ namespace CapstoneProjectAEReader.GUIs.TranslationGUI
         private int _currentPage;
         /// <summary>
         /// With this constructor _selectedText stays null, _currentPage stays 0 and the text box
-        /// starts empty.
+        /// starts empty: the text typed there keys the note.
         /// </summary>
         public Translation(DTO dto, Ebook ebook)
         {
@@ -97,20 +97,22 @@ namespace CapstoneProjectAEReader.GUIs.TranslationGUI
         }
         private void HandleBtAddNote(object sender, System.Windows.RoutedEventArgs e)
         {
+            // Without a selection, the typed text is the one translated and noted.
+            string selectedText = _selectedText ?? txtSelectedText.Text;
             // With source "A", selection "cat", target "B" and result "X", this gives "(A)cat :
             // (B)X ", trailing space included.
             string noteContent = string.Format("({0}){1} : ({2}){3} "
                 , cbSourceLanguage.SelectionBoxItem
-                , _selectedText
+                , selectedText
                 , cbTargetLanguage.SelectionBoxItem
                 , txtTranslatedText.Text.Trim());
             if (_dao.CheckEbookExist(this._ebook))
             {
                 // There is one Note per distinct selected text and at most one NoteDetail per note
                 // and book. Later translations are appended to that detail.
-                if (_dao.CheckNoteExist(_selectedText))
+                if (_dao.CheckNoteExist(selectedText))
                 {
-                    Note item = _dao.GetNote(_selectedText);
+                    Note item = _dao.GetNote(selectedText);
                     NoteDetail noteDetail = new NoteDetail();
                     if (_dao.CheckNoteDetailExist(item.NoteId, _ebook.Id))
                     {
@@ -136,7 +138,7 @@ namespace CapstoneProjectAEReader.GUIs.TranslationGUI
                 else
                 {
                     Note note = new Note();
-                    note.NoteContent = _selectedText;
+                    note.NoteContent = selectedText;
                     // InsertNote returns the new id, which the detail needs, so the note is
                     // inserted first.
                     note.NoteId = _dao.InsertNote(note);
