@@ -121,7 +121,7 @@ namespace CapstoneProjectAEReader.Readers
             GoToPage(1);
         }
 
-        public void DisplayPrevioudPage()
+        public void DisplayPreviousPage()
         {
             GoToPage(_currentPage - 1);
         }

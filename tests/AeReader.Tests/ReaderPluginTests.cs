@@ -121,7 +121,7 @@ namespace AeReader.Tests
             reader.DisplayNextPage();
             Assert.Equal("3", reader.CheckCurrentPage());
             reader.GoToPage(0);
-            reader.DisplayPrevioudPage();
+            reader.DisplayPreviousPage();
             Assert.Equal("1", reader.CheckCurrentPage());
 
             reader.SearchContent("alpha");

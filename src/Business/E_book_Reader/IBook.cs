@@ -28,7 +28,7 @@ namespace CapstoneProjectAEReader.Business.E_book_Reader
 
         void DisplayFirstPage();
 
-        void DisplayPrevioudPage();
+        void DisplayPreviousPage();
 
         void DisplayNextPage();
 

@@ -569,7 +569,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
 
         private void btPreviousPage_Click(object sender, RoutedEventArgs e)
         {
-            _readerControl.DisplayPrevioudPage();
+            _readerControl.DisplayPreviousPage();
             if (intCurrentPageNumber > 1)
             { intCurrentPageNumber = intCurrentPageNumber - 1; CurrentPage.Content = intCurrentPageNumber.ToString(); }
 
