@@ -71,7 +71,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
         /// </summary>
         public int intCurrentPageNumber = 1;
         public string strSelectedTextGlobal;
-        RoutedPropertyChangedEventArgs<object> _objE;
+        RoutedPropertyChangedEventArgs<object> _selectionChangedArgs;
         private string _checkFileType = null;
         private DAO _dao;
         private Ebook _ebook;
@@ -92,7 +92,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
         int TimeCount = 0;
         RotateTransform rotate = new RotateTransform();
         TransformGroup group = new TransformGroup();
-        BitmapImage _bi3;
+        BitmapImage _loadingBitmap;
         #endregion
 
         #region constructors
@@ -144,19 +144,19 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 //Load Image by FileSystem Extension
                 if (".pdf".Equals(this.fileExtension))
                 {
-                    _bi3 = new BitmapImage();
-                    _bi3.BeginInit();
-                    _bi3.UriSource = new Uri("Images/LoadingPDF.png", UriKind.RelativeOrAbsolute);
-                    _bi3.EndInit();
-                    LoadingImage.Source = _bi3;
+                    _loadingBitmap = new BitmapImage();
+                    _loadingBitmap.BeginInit();
+                    _loadingBitmap.UriSource = new Uri("Images/LoadingPDF.png", UriKind.RelativeOrAbsolute);
+                    _loadingBitmap.EndInit();
+                    LoadingImage.Source = _loadingBitmap;
                 }
                 else if (".epub".Equals(this.fileExtension))
                 {
-                    _bi3 = new BitmapImage();
-                    _bi3.BeginInit();
-                    _bi3.UriSource = new Uri("Images/LoadingEpub.png", UriKind.RelativeOrAbsolute);
-                    _bi3.EndInit();
-                    LoadingImage.Source = _bi3;
+                    _loadingBitmap = new BitmapImage();
+                    _loadingBitmap.BeginInit();
+                    _loadingBitmap.UriSource = new Uri("Images/LoadingEpub.png", UriKind.RelativeOrAbsolute);
+                    _loadingBitmap.EndInit();
+                    LoadingImage.Source = _loadingBitmap;
                 }
 
                 //Loading Image by Angle
@@ -537,13 +537,14 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             {
                 _readerControl.LoadBookmark(BookmarkItemsList, _ebook.BookmarkPath);
 
-                TreeViewItem tve4 = (TreeViewItem)BookmarkItemsList.Items[0];
+                TreeViewItem firstNode = (TreeViewItem)BookmarkItemsList.Items[0];
 
-                if (tve4 != null)
+                if (firstNode != null)
                 {
-                    // Selecting the first node raises SelectedItemChanged, which sets _objE and
-                    // the parent and selection flags that the bookmark buttons rely on.
-                    tve4.IsSelected = true;
+                    // Selecting the first node raises SelectedItemChanged, which sets
+                    // _selectionChangedArgs and the parent and selection flags that the bookmark
+                    // buttons rely on.
+                    firstNode.IsSelected = true;
                 }
             }
         }
@@ -719,7 +720,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             {
                 int p = 0;
                 // A page label that Int16 cannot parse, or one above 32767, leaves the page at 0.
-                try { p = Int16.Parse(CurrentPage.Content.ToString()); } catch (Exception _e) { }
+                try { p = Int16.Parse(CurrentPage.Content.ToString()); } catch (Exception) { }
                 w = new BookmarkHeader(strTotalPageNumber, blIsEditMode, selectedText, p);
             }
             else { w = new BookmarkHeader(strTotalPageNumber, blIsEditMode); }
@@ -729,7 +730,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 string strHeader = w.StrHeader;
                 string strPageNumber = w.StrPageNumber;
 
-                TreeViewItem tve4 = new TreeViewItem { Header = strHeader };
+                TreeViewItem newNode = new TreeViewItem { Header = strHeader };
 
                 if (BlIsTreeView == true)
                 {
@@ -742,15 +743,15 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                     // TreeViewItemParent.
                     if (BlParentIsTreeView == true)
                     {
-                        BookmarkItemsList.Items.Add(tve4);
-                        // _objE holds the arguments of the last selection change, which the
-                        // plug-in uses to locate the node in its bookmark file.
-                        _readerControl.AddBookmark(_objE, strTIVSelected, strHeader, strPageNumber);
+                        BookmarkItemsList.Items.Add(newNode);
+                        // _selectionChangedArgs holds the arguments of the last selection change,
+                        // which the plug-in uses to locate the node in its bookmark file.
+                        _readerControl.AddBookmark(_selectionChangedArgs, strTIVSelected, strHeader, strPageNumber);
                     }
                     else
                     {
-                        TreeViewItemParent.Items.Add(tve4);
-                        _readerControl.AddBookmark(_objE, strTIVSelected, strHeader, strPageNumber);
+                        TreeViewItemParent.Items.Add(newNode);
+                        _readerControl.AddBookmark(_selectionChangedArgs, strTIVSelected, strHeader, strPageNumber);
                     }
                 }
             }
@@ -782,12 +783,12 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                         // SelectedItemChanged, so they describe the node that was selected when
                         // the dialog opened.
                         BookmarkItemsList.Items.Remove(TreeViewItemSelected);
-                        _readerControl.DeleteBookmark(_objE, strTIVSelected);
+                        _readerControl.DeleteBookmark(_selectionChangedArgs, strTIVSelected);
                     }
                     else
                     {
                         TreeViewItemParent.Items.Remove(TreeViewItemSelected);
-                        _readerControl.DeleteBookmark(_objE, strTIVSelected);
+                        _readerControl.DeleteBookmark(_selectionChangedArgs, strTIVSelected);
                     }
                 }
             }
@@ -806,8 +807,9 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             try
             {
                 string strPageNumber = _readerControl.GetBookmarkPageNumber(e, strTIVSelected);
-                // _objE is updated only after the plug-in returns a page number without throwing.
-                _objE = e;
+                // _selectionChangedArgs is updated only after the plug-in returns a page number
+                // without throwing.
+                _selectionChangedArgs = e;
 
                 // An empty page number means the node has no page, so the selection changes
                 // without navigating.
@@ -852,10 +854,10 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                         }
                     }
                 }
-                catch (Exception _e)
+                catch (Exception)
                 { }
             }
-            catch (Exception _e)
+            catch (Exception)
             {
                 // The node could not be resolved, so the flags of an earlier node are not kept:
                 // add, edit and delete change nothing until another node is selected.
@@ -880,7 +882,6 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 string strHeader = w.StrHeader;
 
 
-                TreeViewItem tve4 = new TreeViewItem { Header = strHeader };
 
                 if (BlIsTreeView == true)
                 {
@@ -891,7 +892,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                     // Only the header text changes. The plug-in updates the stored entry that was
                     // found under the old header.
                     TreeViewItemSelected.Header = strHeader;
-                    _readerControl.UpdateBookmark(_objE, strTIVSelected, strHeader);
+                    _readerControl.UpdateBookmark(_selectionChangedArgs, strTIVSelected, strHeader);
 
                 }
             }
@@ -984,7 +985,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             }
         }
 
-        private void toolBar1_MouseEnter(object sender, MouseEventArgs e)
+        private void toolBar_MouseEnter(object sender, MouseEventArgs e)
         {
             if (_readerControl != null)
             {
