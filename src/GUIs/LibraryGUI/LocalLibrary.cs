@@ -121,10 +121,10 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             }
         }
         #endregion
-        public LocalLibrary(DTO dto, MainWindow mainWindows)
+        public LocalLibrary(DTO dto, MainWindow mainWindow)
         {
             _dao = new DAO(dto);
-            _mainWindow = mainWindows;
+            _mainWindow = mainWindow;
 
             // The named controls exist only after InitializeComponent, so the language and data
             // setup must come after it.
@@ -174,21 +174,21 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             lbEditGroup.Content = ResourceReader.GetResourceContent(EditGroup);
 
             //Context menu
-            ContextMenu recetRead = this.Resources["RecentReadContextMenu"] as ContextMenu;
+            ContextMenu recentReadMenu = this.Resources["RecentReadContextMenu"] as ContextMenu;
             // The indexes follow the item order in the XAML. In RecentReadContextMenu, item 0
             // opens the book and item 1 removes it from the list.
-            MenuItem mnlool = recetRead.Items[0] as MenuItem;
-            mnlool.Header = ResourceReader.GetResourceContent(OpenNewEbook);
-            mnlool = recetRead.Items[1] as MenuItem;
-            mnlool.Header = ResourceReader.GetResourceContent(RemoveFromList);
+            MenuItem menuItem = recentReadMenu.Items[0] as MenuItem;
+            menuItem.Header = ResourceReader.GetResourceContent(OpenNewEbook);
+            menuItem = recentReadMenu.Items[1] as MenuItem;
+            menuItem.Header = ResourceReader.GetResourceContent(RemoveFromList);
 
-            ContextMenu groupmenu = this.Resources["GroupContextMenu"] as ContextMenu;
+            ContextMenu groupMenu = this.Resources["GroupContextMenu"] as ContextMenu;
             // In GroupContextMenu, item 0 edits the group and item 1 deletes it, as ordered in the
             // XAML.
-            mnlool = groupmenu.Items[0] as MenuItem;
-            mnlool.Header = ResourceReader.GetResourceContent(EditGroup);
-            mnlool = groupmenu.Items[1] as MenuItem;
-            mnlool.Header = ResourceReader.GetResourceContent(DeleteGroup);
+            menuItem = groupMenu.Items[0] as MenuItem;
+            menuItem.Header = ResourceReader.GetResourceContent(EditGroup);
+            menuItem = groupMenu.Items[1] as MenuItem;
+            menuItem.Header = ResourceReader.GetResourceContent(DeleteGroup);
 
         }
 
@@ -224,10 +224,10 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
                 // The header is the group name followed by the member count in parentheses, e.g.
                 // "Novels(3)". Handlers split this text at '(' to find the group again.
                 var header = String.Format("{0}({1})", item.Groupname, _dao.CountMembers(item));
-                var titem = new NewTreeViewItem(header);
-                titem.ItemsSource = TransformBookInGroup(_dao.GetEbookOfGroup(item), item);
-                titem.ItemTemplate = this.FindResource(GroupItemTemplate) as DataTemplate;
-                GroupTreeView.Items.Add(titem);
+                var groupItem = new NewTreeViewItem(header);
+                groupItem.ItemsSource = TransformBookInGroup(_dao.GetEbookOfGroup(item), item);
+                groupItem.ItemTemplate = this.FindResource(GroupItemTemplate) as DataTemplate;
+                GroupTreeView.Items.Add(groupItem);
             }
         }
         List<BookInGroup> TransformBookInGroup(List<Ebook> source, EbookGroup group)
@@ -241,12 +241,11 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
                 model.Parent = group;
                 model.Source = item;
                 model.BookName = item.Title;
-                var logo = NullCircle;
-                model.FileType = logo;
+                model.FileType = NullCircle;
                 // The icon is chosen by an exact, case-sensitive match on Type. Any other value,
                 // e.g. ".PDF", keeps the NULL circle icon.
-                if (item.Type == ".pdf") { logo = PdfCircle; model.FileType = logo; }
-                else if (item.Type == ".epub") { logo = EpubCircle; model.FileType = logo; }
+                if (item.Type == ".pdf") { model.FileType = PdfCircle; }
+                else if (item.Type == ".epub") { model.FileType = EpubCircle; }
                 result.Add(model);
             }
             return result;
@@ -268,7 +267,6 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
 
         private void HandleDoubleClickGroup(object sender, RoutedEventArgs e)
         {
-            var curItem = new EbookGroup();
             if (GroupTreeView.SelectedItem != null)
             {
                 try
@@ -332,7 +330,7 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
                 // The confirmation comes before the selected group is resolved.
                 if (MessageBoxResult.OK == Utilities.ShowConfirmationMesBox(ResourceReader.GetResourceContent(DeleteGroupConfirmation)))
                 {
-                    var selectedGroup = new EbookGroup();
+                    EbookGroup selectedGroup;
                     try
                     {
                         var item = (NewTreeViewItem)GroupTreeView.SelectedItem;
@@ -419,7 +417,7 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
         {
             if (GroupTreeView.SelectedItem != null)
             {
-                var selectedGroup = new EbookGroup();
+                EbookGroup selectedGroup;
                 try
                 {
                     var item = (NewTreeViewItem)GroupTreeView.SelectedItem;
@@ -548,12 +546,11 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             foreach (var item in listEbook)
             {
                 var ebook = new EbookForDisplay();
-                var logo = FileIcon;
-                ebook.FileType = logo;
+                ebook.FileType = FileIcon;
                 // Same type matching as TransformBookInGroup, but with the list-view icons.
                 // Unknown types get the generic file icon.
-                if (item.Type == ".pdf") { logo = PdfIcon; ebook.FileType = logo; }
-                else if (item.Type == ".epub") { logo = EpubIcon; ebook.FileType = logo; }
+                if (item.Type == ".pdf") { ebook.FileType = PdfIcon; }
+                else if (item.Type == ".epub") { ebook.FileType = EpubIcon; }
                 ebook.Title = item.Title;
                 ebook.Author = item.Author;
                 ebook.GroupInText = item.GroupInText;
