@@ -38,8 +38,8 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
         private readonly Dictionary<string, string> DllDic = new Dictionary<string, string>();
         private readonly DAO _dao;
         private Ebook _ebook;
-        private Point _getMousePosition;
-        private double _getWidthPerStar;
+        private Point _mousePosition;
+        private double _widthPerStar;
 
         /// <summary>
         /// ImagePath and ImageExtension build the star image from a count. For example, 3 gives
@@ -85,7 +85,7 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
         private LocalLibrary _parent;
         private IBook _iBook;
 
-        private BitmapImage _bi3;
+        private BitmapImage _bitmapImage;
         #endregion
 
         #region Constructor
@@ -152,8 +152,8 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             lbImportDateDt.Content = _ebook.ImportDate;
             txtPublisher.Content = _ebook.Publisher;
             lbTypeDt.Text = _ebook.Type;
-            _bi3 = new BitmapImage();
-            _bi3.BeginInit();
+            _bitmapImage = new BitmapImage();
+            _bitmapImage.BeginInit();
 
 
             // The cast drops any fraction of the rating. The leading slash is stripped so the URI
@@ -162,11 +162,11 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             // The stars start at the book's rating, and leaving them returns there.
             _currentRate = _databaseRate = (int)_ebook.Rating;
             var imgPath = path.Substring(1);
-            _bi3.UriSource = new Uri(imgPath, UriKind.RelativeOrAbsolute);
-            _bi3.EndInit();
+            _bitmapImage.UriSource = new Uri(imgPath, UriKind.RelativeOrAbsolute);
+            _bitmapImage.EndInit();
             imgRating.Height = 24;
             imgRating.HorizontalAlignment = HorizontalAlignment.Center;
-            imgRating.Source = _bi3;
+            imgRating.Source = _bitmapImage;
 
 
             // The cover is looked up by title in a folder relative to the current working
@@ -176,22 +176,20 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             string noCover = @"Image/NoBookCover.png";
             if (File.Exists(pathToCover))
             {
-                _bi3 = null;
-                _bi3 = new BitmapImage();
-                _bi3.BeginInit();
+                _bitmapImage = new BitmapImage();
+                _bitmapImage.BeginInit();
                 noCover = Path.GetFullPath(pathToCover);
-                _bi3.UriSource = new Uri(noCover, UriKind.RelativeOrAbsolute);
-                _bi3.EndInit();
-                imgCover.Source = _bi3;
+                _bitmapImage.UriSource = new Uri(noCover, UriKind.RelativeOrAbsolute);
+                _bitmapImage.EndInit();
+                imgCover.Source = _bitmapImage;
             }
             else
             {
-                _bi3 = null;
-                _bi3 = new BitmapImage();
-                _bi3.BeginInit();
-                _bi3.UriSource = new Uri(noCover, UriKind.RelativeOrAbsolute);
-                _bi3.EndInit();
-                imgCover.Source = _bi3;
+                _bitmapImage = new BitmapImage();
+                _bitmapImage.BeginInit();
+                _bitmapImage.UriSource = new Uri(noCover, UriKind.RelativeOrAbsolute);
+                _bitmapImage.EndInit();
+                imgCover.Source = _bitmapImage;
             }
         }
         #endregion
@@ -286,22 +284,22 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             // One star covers a fifth of the image width, floored. For example, at 120 px wide
             // each star is 24 px. A mouse at x=60 gives 60/24=2.5, which Math.Round takes to 2. A
             // mouse at x=0 gives 0 stars.
-            _getWidthPerStar = Math.Floor(imgRating.ActualWidth * 0.2);
-            _getMousePosition = Mouse.GetPosition(imgRating);
-            double doubleMouseMove = Math.Round(_getMousePosition.X);
+            _widthPerStar = Math.Floor(imgRating.ActualWidth * 0.2);
+            _mousePosition = Mouse.GetPosition(imgRating);
+            double doubleMouseMove = Math.Round(_mousePosition.X);
 
-            int intMouseMove = Convert.ToInt32(Math.Round(doubleMouseMove / _getWidthPerStar));
+            int intMouseMove = Convert.ToInt32(Math.Round(doubleMouseMove / _widthPerStar));
 
             // A new bitmap is built only when the count changes, not on every mouse move.
             if (intMouseMove != _currentRate)
             {
-                _bi3 = new BitmapImage();
-                _bi3.BeginInit();
-                _bi3.UriSource = new Uri(ImagePath + (intMouseMove) + ImageExtension, UriKind.Relative);
-                _bi3.EndInit();
+                _bitmapImage = new BitmapImage();
+                _bitmapImage.BeginInit();
+                _bitmapImage.UriSource = new Uri(ImagePath + (intMouseMove) + ImageExtension, UriKind.Relative);
+                _bitmapImage.EndInit();
                 imgRating.Height = 24;
                 imgRating.HorizontalAlignment = HorizontalAlignment.Center;
-                imgRating.Source = _bi3;
+                imgRating.Source = _bitmapImage;
                 _currentRate = intMouseMove;
             }
         }
@@ -321,13 +319,13 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
         {
             if (_currentRate != _databaseRate)
             {
-                _bi3 = new BitmapImage();
-                _bi3.BeginInit();
-                _bi3.UriSource = new Uri(ImagePath + (_databaseRate) + ImageExtension, UriKind.Relative);
-                _bi3.EndInit();
+                _bitmapImage = new BitmapImage();
+                _bitmapImage.BeginInit();
+                _bitmapImage.UriSource = new Uri(ImagePath + (_databaseRate) + ImageExtension, UriKind.Relative);
+                _bitmapImage.EndInit();
                 imgRating.Height = 24;
                 imgRating.HorizontalAlignment = HorizontalAlignment.Center;
-                imgRating.Source = _bi3;
+                imgRating.Source = _bitmapImage;
 
                 _currentRate = _databaseRate;
             }
@@ -342,22 +340,20 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             };
             if (open.ShowDialog() == true)
             {
-                var ebook = new Ebook();
-
-                var extention = Path.GetExtension(open.FileName).ToLowerInvariant();
+                var extension = Path.GetExtension(open.FileName).ToLowerInvariant();
                 object createClass = null;
                 // The extension keeps its dot and is lower-cased, as in ".epub", to match the
                 // mapping keys. An extension with no mapping gives the warning.
-                if (!DllDic.ContainsKey(extention))
+                if (!DllDic.ContainsKey(extension))
                 {
                     Utilities.ShowWarningMesbox(ResourceReader.GetResourceContent(EbookNotSupported));
                     return;
                 }
-                string dllPath = Utilities.GetCurrentLocation() + "\\" + DllDic[extention];
+                string dllPath = Utilities.GetCurrentLocation() + "\\" + DllDic[extension];
                 var dllTypeLists = Assembly.LoadFrom(dllPath).GetTypes();
                 // The type is chosen by name containing the extension without its dot, as in
                 // "epub". If several types match, the last one wins.
-                string ebookType = extention.Split('.')[1];
+                string ebookType = extension.Split('.')[1];
                 foreach (Type dllType in dllTypeLists)
                 {
                     if (dllType.Name.Contains(ebookType))
@@ -366,7 +362,7 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
                     }
                 }
                 _iBook = (IBook)createClass;
-                ebook = _iBook.GenerateEbookObj(open.FileName);
+                var ebook = _iBook.GenerateEbookObj(open.FileName);
 
                 // A duplicate is rejected, and the form keeps showing the previous book.
                 if (_dao.CheckEbookExist(ebook))
