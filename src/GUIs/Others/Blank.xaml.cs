@@ -73,7 +73,7 @@ namespace CapstoneProjectAEReader.GUIs.Others
 			lbNoteWord.Text = _note.NoteContent;
 			// The creation date is reset to now on every bind, so an edited detail is saved with a
 			// fresh date. The format is yyyy/MM/dd HH:mm:ss.
-			_noteDetail.Createdate = (DateTime.Now).ToString("yyyy/MM/dd HH:mm:ss");
+			_noteDetail.Createdate = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 			lbBookTitle.Content = _dao.GetEbookById(_noteDetail.Bookid).Title;
 			lbDate.Content = _noteDetail.Createdate;
 			lbPageNo.Content = ResourceReader.GetResourceContent(PageNumber);

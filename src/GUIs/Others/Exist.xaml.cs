@@ -42,7 +42,7 @@ namespace CapstoneProjectAEReader.GUIs.Others
         /// When true, Save updates the stored detail. When false, Save inserts a new one. Selecting
         /// any row sets it to true.
         /// </summary>
-        private bool _status = false;
+        private bool _detailStored = false;
 		private readonly ReaderGui _parentGui;
 
 		#endregion Init parameters
@@ -68,7 +68,7 @@ namespace CapstoneProjectAEReader.GUIs.Others
 			if (_dao.CheckNoteDetailExist(_note.NoteId, _bookId))
 			{
 				BindNoteDetail(_dao.GetNoteDetail(_note.NoteId, _bookId));
-				_status = true;
+				_detailStored = true;
 			}
 			else
 			{
@@ -122,15 +122,14 @@ namespace CapstoneProjectAEReader.GUIs.Others
 			if (mode == 0)
 			{
 				var lstNoteDetails = _dao.GetNoteDetailWithBookId(id);
-				foreach (var note in lstNoteDetails)
+				foreach (var noteDt in lstNoteDetails)
 				{
-					var noteDt = note;
-					var temp = _dao.GetNoteById(noteDt.Noteid);
+					var note = _dao.GetNoteById(noteDt.Noteid);
 					var content = new GridContent
 					{
-						NoteData = temp,
+						NoteData = note,
 						NoteDetailData = noteDt,
-						FirstColumn = temp.NoteContent,
+						FirstColumn = note.NoteContent,
         				SecondColumn = System.Convert.ToString(noteDt.PageNumber),
 						ThirdColumn = noteDt.Description
 					};
@@ -141,14 +140,13 @@ namespace CapstoneProjectAEReader.GUIs.Others
 			if (mode == 1)
 			{
 				var lstNoteDetails = _dao.GetNoteDetailWithId(id);
-				foreach (var noteDetail in lstNoteDetails)
+				foreach (var noteDt in lstNoteDetails)
 				{
-					var noteDt = noteDetail;
 					// In mode 1 every row belongs to the same note, the one given by id.
-					var temp = _dao.GetNoteById(id);
+					var note = _dao.GetNoteById(id);
 					var content = new GridContent
 					{
-						NoteData = temp,
+						NoteData = note,
 						NoteDetailData = noteDt,
 						FirstColumn = _dao.GetEbookById(noteDt.Bookid).Title,
         				SecondColumn = System.Convert.ToString(noteDt.PageNumber),
@@ -178,7 +176,7 @@ namespace CapstoneProjectAEReader.GUIs.Others
 			if (noteListBox.SelectedItem != null)
 			{
 				var content = (GridContent) noteListBox.SelectedItem;
-				_status = true;
+				_detailStored = true;
 				BindNoteDetail(content.NoteDetailData);
 				lbNoteWord.Content = content.NoteData.NoteContent;
 				// The description is read-only for a row of another note or another book: only this
@@ -228,7 +226,7 @@ namespace CapstoneProjectAEReader.GUIs.Others
 				return;
 			}
 			NoteDetail noteDetail = new NoteDetail();
-			if (_status)
+			if (_detailStored)
 			{
 				// The stored row is fetched again so that only its description changes.
 				noteDetail = _dao.GetNoteDetail(_note.NoteId, _bookId);
@@ -241,7 +239,7 @@ namespace CapstoneProjectAEReader.GUIs.Others
 				noteDetail.Noteid = _note.NoteId;
 				noteDetail.Bookid = _bookId;
 				// A new detail gets the current time in the same format Blank uses.
-				noteDetail.Createdate = (DateTime.Now).ToString("yyyy/MM/dd HH:mm:ss");
+				noteDetail.Createdate = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
 				var range = new TextRange(txtDescription.Document.ContentStart, txtDescription.Document.ContentEnd);
 				noteDetail.Description = range.Text;
 				_dao.InsertNoteDetail(noteDetail);
