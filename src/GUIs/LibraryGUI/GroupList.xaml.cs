@@ -60,17 +60,17 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
         {
             foreach (var g in GroupListBox.Items)
             {
-                var list = (ListBoxItem) GroupListBox.ItemContainerGenerator.ContainerFromItem(g);
+                var listBoxItem = (ListBoxItem) GroupListBox.ItemContainerGenerator.ContainerFromItem(g);
 
 
-                var presenter = FindVisualChild<ContentPresenter>(list);
+                var presenter = FindVisualChild<ContentPresenter>(listBoxItem);
                 var datatemplate = presenter.ContentTemplate;
-                var myControl = (CheckBox) datatemplate.FindName("myCheckBox", presenter);
+                var checkBox = (CheckBox) datatemplate.FindName("myCheckBox", presenter);
 
                 // Boxes are matched to groups by their displayed group name.
-                if (_selectedGroups.Contains<object>(myControl.Content))
+                if (_selectedGroups.Contains<object>(checkBox.Content))
                 {
-                    myControl.IsChecked = true;
+                    checkBox.IsChecked = true;
                 }
             }
         }
@@ -104,41 +104,41 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
         /// </summary>
         private List<EbookGroup> GetCheckedItem()
         {
-            var getCheckedGroups = new List<EbookGroup>();
+            var checkedGroups = new List<EbookGroup>();
 
             foreach (var g in GroupListBox.Items)
             {
-                var list = (ListBoxItem) GroupListBox.ItemContainerGenerator.ContainerFromItem(g);
+                var listBoxItem = (ListBoxItem) GroupListBox.ItemContainerGenerator.ContainerFromItem(g);
 
 
-                var presenter = FindVisualChild<ContentPresenter>(list);
+                var presenter = FindVisualChild<ContentPresenter>(listBoxItem);
                 var datatemplate = presenter.ContentTemplate;
-                var myControl = (CheckBox) datatemplate.FindName("myCheckBox", presenter);
+                var checkBox = (CheckBox) datatemplate.FindName("myCheckBox", presenter);
 
 
-                if (myControl.IsChecked == true)
+                if (checkBox.IsChecked == true)
                 {
-                    var content = myControl.Content.ToString();
+                    var content = checkBox.Content.ToString();
                     var group = _dao.Dto.EbookGroup.Find(e => e.Groupname == content);
-                    getCheckedGroups.Add(group);
+                    checkedGroups.Add(group);
                 }
             }
-            return getCheckedGroups;
+            return checkedGroups;
         }
 
         /// <summary>
         /// Depth-first search that returns the first descendant of the requested type, or null.
         /// </summary>
-        private childItem FindVisualChild<childItem>(DependencyObject obj)
-            where childItem : DependencyObject
+        private TChild FindVisualChild<TChild>(DependencyObject obj)
+            where TChild : DependencyObject
         {
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++)
             {
                 DependencyObject child = VisualTreeHelper.GetChild(obj, i);
 
-                if (child != null && child is childItem)
-                    return (childItem) child;
-                childItem childOfChild = FindVisualChild<childItem>(child);
+                if (child != null && child is TChild)
+                    return (TChild) child;
+                TChild childOfChild = FindVisualChild<TChild>(child);
 
                 if (childOfChild != null)
                     return childOfChild;
@@ -146,7 +146,7 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             return null;
         }
 
-        private void Window_Loaded_1(object sender, RoutedEventArgs e)
+        private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             BindFormData();
         }
