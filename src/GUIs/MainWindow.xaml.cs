@@ -123,7 +123,7 @@ namespace CapstoneProjectAEReader.GUIs
         /// Function to create a new tab name
         /// </summary>
         /// <returns>The new tab name</returns>
-        private string CreateNewTagName()
+        private string CreateNewTabName()
     {
             var tabName = Utilities.GenerateRandomString();
 
@@ -145,9 +145,9 @@ namespace CapstoneProjectAEReader.GUIs
         string path;
         //Read the data base in the folder chosen
         DTO importedDto = _fileHandler.ReadFile(dlg.SelectedPath + "\\AeAppData.dat");
-        DTO importedDto1 = _fileHandler.ReadFile(dlg.SelectedPath + "\\AeAppData.dat");
-        DTO importedDto2 = _fileHandler.ReadFile(dlg.SelectedPath + "\\AeAppData.dat");
-        DTO importedDto3 = _fileHandler.ReadFile(dlg.SelectedPath + "\\AeAppData.dat");
+        DTO importedGroupDto = _fileHandler.ReadFile(dlg.SelectedPath + "\\AeAppData.dat");
+        DTO importedNoteDto = _fileHandler.ReadFile(dlg.SelectedPath + "\\AeAppData.dat");
+        DTO importedNoteDetailDto = _fileHandler.ReadFile(dlg.SelectedPath + "\\AeAppData.dat");
         path = dlg.SelectedPath + "\\Books";
         if (importedDto.Ebooks.Count > 0)
         {
@@ -168,8 +168,7 @@ namespace CapstoneProjectAEReader.GUIs
 
                 if (checkExist)
                 {
-                    Ebook temp = new Ebook();
-                    temp = importedDto.Ebooks.ElementAt(i);
+                    Ebook temp = importedDto.Ebooks.ElementAt(i);
                     // The files keep the names the library gave them in the other Books folder.
                     var bookFile = System.IO.Path.GetFileName(temp.Path);
                     var bookmarkFile = System.IO.Path.GetFileName(temp.BookmarkPath);
@@ -188,9 +187,9 @@ namespace CapstoneProjectAEReader.GUIs
                     
 
         }
-        _syncManager.SyncEbookGroup(_dto, importedDto1);
-        _syncManager.SyncNote(_dto, importedDto2);
-        _syncManager.SyncNoteDetail(_dto, importedDto3);
+        _syncManager.SyncEbookGroup(_dto, importedGroupDto);
+        _syncManager.SyncNote(_dto, importedNoteDto);
+        _syncManager.SyncNoteDetail(_dto, importedNoteDetailDto);
 
       }
       OpenEbookTab();
@@ -212,11 +211,10 @@ namespace CapstoneProjectAEReader.GUIs
               var tabItem = new TabItem()
               {
                   Header = fileName,
-                  Name = CreateNewTagName(),
+                  Name = CreateNewTabName(),
                   HeaderTemplate = tabDynamic.FindResource(TabHeader) as DataTemplate,
               };
               
-              var name = System.IO.Path.GetFileName(fileInfo.FullName);
               ReaderGui reader;
               try { reader = new ReaderGui(fileInfo.FullName, _dto); }
               catch (AeException ex) { Utilities.ShowErrorMesBox(ex.Message); return; }
@@ -244,7 +242,7 @@ namespace CapstoneProjectAEReader.GUIs
                 var tabItem = new TabItem()
                 {
                     Header = fileName,
-                    Name = CreateNewTagName(),
+                    Name = CreateNewTabName(),
                     HeaderTemplate = tabDynamic.FindResource(TabHeader) as DataTemplate,
                 };
 
@@ -303,7 +301,7 @@ namespace CapstoneProjectAEReader.GUIs
         var tabItem = new TabItem()
                           {
                               Header = ResourceReader.GetResourceContent(EbookTabName),
-                              Name = CreateNewTagName(),
+                              Name = CreateNewTabName(),
                               HeaderTemplate = tabDynamic.FindResource(TabHeader) as DataTemplate,
                           };
 
@@ -342,7 +340,7 @@ namespace CapstoneProjectAEReader.GUIs
                 var tabItem = new TabItem()
                 {
                     Header = ResourceReader.GetResourceContent(EbookTabName),
-                    Name = CreateNewTagName(),
+                    Name = CreateNewTabName(),
                     HeaderTemplate = tabDynamic.FindResource(TabHeader) as DataTemplate,
                 };
 
@@ -405,7 +403,7 @@ namespace CapstoneProjectAEReader.GUIs
         var tabItem = new TabItem
         {
           Header = ResourceReader.GetResourceContent(NoteTabName),
-          Name = CreateNewTagName(),
+          Name = CreateNewTabName(),
           HeaderTemplate = tabDynamic.FindResource(TabHeader) as DataTemplate,
         };
 
@@ -480,7 +478,7 @@ namespace CapstoneProjectAEReader.GUIs
         var tabItem = new TabItem
                           {
                               Header = ResourceReader.GetResourceContent(SettingName),
-                              Name = CreateNewTagName(),
+                              Name = CreateNewTabName(),
                               HeaderTemplate = tabDynamic.FindResource(TabHeader) as DataTemplate,
                           };
         //Create setting instance
