@@ -111,15 +111,14 @@ namespace CapstoneProjectAEReader.GUIs.SettingGUI
             // The upload runs on its own STA thread so the panel stays responsive. After the
             // upload the thread's message loop runs what is left in its queue, then shuts down, so
             // the thread ends. IsBackground lets the process exit before that.
-            System.Threading.Thread thread = new System.Threading.Thread((
-              System.Threading.ThreadStart)(() =>
+            System.Threading.Thread thread = new System.Threading.Thread(() =>
               {
                   _syncManager.UploadHandler(_dao.Dto);
                   System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvokeShutdown(
                       System.Windows.Threading.DispatcherPriority.Background);
                   System.Windows.Threading.Dispatcher.Run();
               }
-              ));
+              );
             thread.SetApartmentState(System.Threading.ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
