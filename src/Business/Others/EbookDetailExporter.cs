@@ -60,27 +60,11 @@ namespace CapstoneProjectAEReader.Business.Others
             // A second Word instance reopens the file that was just saved.
             Microsoft.Office.Interop.Word.Application winword = new Microsoft.Office.Interop.Word.Application();
             Microsoft.Office.Interop.Word.Documents docs = winword.Documents;
-            object fileStr = fileName;
-            object missing = System.Reflection.Missing.Value;
-            object readOnly = System.Reflection.Missing.Value;
-            object isVisible = System.Reflection.Missing.Value;
-            object missing0 = System.Reflection.Missing.Value;
-            object missing1 = System.Reflection.Missing.Value;
-            object missing2 = System.Reflection.Missing.Value;
-            object missing3 = System.Reflection.Missing.Value;
-            object missing4 = System.Reflection.Missing.Value;
-            object missing5 = System.Reflection.Missing.Value;
-            object missing6 = System.Reflection.Missing.Value;
-            object missing7 = System.Reflection.Missing.Value;
-            object missing8 = System.Reflection.Missing.Value;
-            object missing9 = System.Reflection.Missing.Value;
-            object missing10 = System.Reflection.Missing.Value;
-            object missing11 = System.Reflection.Missing.Value;
 
-            wordDocument = docs.Open(ref fileStr, ref missing, ref readOnly, ref isVisible,
-            ref missing0, ref missing1, ref missing2, ref missing3, ref missing4,
-            ref missing5, ref missing6, ref missing7, ref missing8, ref missing9,
-            ref missing10, ref missing11);
+            wordDocument = docs.Open(ref _objFile, ref _objMiss, ref _objMiss, ref _objMiss,
+            ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss,
+            ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss, ref _objMiss,
+            ref _objMiss, ref _objMiss);
 
             // The PDF goes beside the document, under its name with .pdf. The page numbers 1, 1 only
             // matter for page ranges and have no effect when the whole document is exported.
@@ -89,12 +73,12 @@ namespace CapstoneProjectAEReader.Business.Others
            Microsoft.Office.Interop.Word.WdExportOptimizeFor.wdExportOptimizeForPrint,
                Microsoft.Office.Interop.Word.WdExportRange.wdExportAllDocument, 1, 1,
            WdExportItem.wdExportDocumentContent, false, true,
-           WdExportCreateBookmarks.wdExportCreateNoBookmarks, true, true, false, ref missing);
+           WdExportCreateBookmarks.wdExportCreateNoBookmarks, true, true, false, ref _objMiss);
 
             // The reopened document and the second Word instance are closed, so neither the file
             // nor the program stays held.
-            wordDocument.Close(ref missing, ref missing, ref missing);
-            winword.Quit(ref missing, ref missing, ref missing);
+            wordDocument.Close(ref _objMiss, ref _objMiss, ref _objMiss);
+            winword.Quit(ref _objMiss, ref _objMiss, ref _objMiss);
         }
 
         #region WRITER METHODS
