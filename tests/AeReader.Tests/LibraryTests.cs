@@ -9,7 +9,7 @@ using Xunit;
 namespace AeReader.Tests
 {
     /// <summary>
-    /// The data jobs as the screens run them: each screen has its own DAO over the one DTO.
+    /// The library's data as the screens change it: each screen has its own DAO over the one DTO.
     /// </summary>
     public class LibraryTests : TempFolder
     {
