@@ -178,8 +178,7 @@ namespace CapstoneProjectAEReader.GUIs.LibraryGUI
             {
                 _bitmapImage = new BitmapImage();
                 _bitmapImage.BeginInit();
-                noCover = Path.GetFullPath(pathToCover);
-                _bitmapImage.UriSource = new Uri(noCover, UriKind.RelativeOrAbsolute);
+                _bitmapImage.UriSource = new Uri(Path.GetFullPath(pathToCover), UriKind.RelativeOrAbsolute);
                 _bitmapImage.EndInit();
                 imgCover.Source = _bitmapImage;
             }
