@@ -85,7 +85,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
 
         #region Loading_Algorithm_Init
         private object readerObj = null;
-        private IBook readerObjectPrototype;
+        private IBook readerPlugin;
         private string LoadingPoint = "";
         private string progress = "Loading";
         DispatcherTimer ReaderDispatcher = new DispatcherTimer();
@@ -137,8 +137,8 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 }
 
                 // If no type matched, readerObj is still null, and the cast leaves
-                // readerObjectPrototype null as well.
-                readerObjectPrototype = (IBook)readerObj;
+                // readerPlugin null as well.
+                readerPlugin = (IBook)readerObj;
 
 
                 //Load Image by FileSystem Extension
@@ -248,9 +248,9 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
             // This runs on the worker thread. The UI-thread timer picks the text up for the
             // loading label on its next tick.
             progress = "Loading Book";
-            if (readerObjectPrototype != null && _fileName != null)
+            if (readerPlugin != null && _fileName != null)
             {
-                _ebook = readerObjectPrototype.GenerateEbookObj(_fileName);
+                _ebook = readerPlugin.GenerateEbookObj(_fileName);
             }
 
             // The type string is compared with ".pdf" and ".epub", including the dot, throughout
@@ -270,7 +270,7 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
         {
             // No new control is created here. The instance built in the constructor is the one
             // hosted in ebookControl.
-            _readerControl = readerObjectPrototype;
+            _readerControl = readerPlugin;
             lbTotalPageNo.Text = _ebook.PageCount.ToString();
         }
 
