@@ -882,7 +882,6 @@ namespace CapstoneProjectAEReader.GUIs.ReaderGUI
                 string strHeader = w.StrHeader;
 
 
-
                 if (BlIsTreeView == true)
                 {
 
